@@ -2,6 +2,8 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
+public enum MainMenu {Main, playerVsPlayer, PlayerVsComp, Settings, OnlineGame}
+
 public class MainMenuManager : MonoBehaviour
 {
 
