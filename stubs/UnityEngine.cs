@@ -364,7 +364,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frameCount++;
-			time += frameTime;
+			time = (float)(frameCount * (double)frameTime);
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
 			{
 				b.started = true;
@@ -374,7 +374,7 @@ namespace UnityEngine
 			Mouse();
 			foreach (MonoBehaviour b in Behaviours().ToList()) if (b.started) Send(b, "Update");
 			foreach (Coroutine c in coroutines.ToList())
-				if (coroutines.Contains(c) && c.frame < frameCount && time >= c.wakeTime - 1e-4f) Step(c);
+				if (coroutines.Contains(c) && c.frame < frameCount && time >= c.wakeTime - 1e-3f) Step(c);
 			if (frameHooks != null) frameHooks();
 			labels.Clear();
 			foreach (MonoBehaviour b in Behaviours().ToList()) Send(b, "OnGUI");
