@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -26,4 +27,33 @@ public class Session
 	public static string Text() { return Host.Visible().OfType<UITextInstance>().Select(t => t.text).FirstOrDefault(); }
 	public static GameModel Model { get { return Manager.Instance.gameProvider.gameModel(); } }
 	public static GameObject PieceOn(string tag) { return GameObManager.pieces[new Position(tag)]; }
+
+	/// <summary>Sets up a position, as "w305" (w/b men, W/B kings), on the model and the board's pieces.</summary>
+	public static void Arrange(params string[] squares)
+	{
+		GameModelProvider provider = Manager.Instance.gameProvider;
+		Dictionary<Position, byte> board = new Dictionary<Position, byte>();
+		int white = 0, black = 0;
+		foreach (string square in squares)
+		{
+			Position p = new Position(square.Substring(1));
+			board.Add(p, (byte)"..wWbB".IndexOf(square[0]));
+			GameObject piece = char.ToLower(square[0]) == 'w' ? provider.whitePieces[white++] : provider.blackPieces[black++];
+			piece.transform.position = Host.Square(p.row, p.cell) + new Vector3(0, 0, -0.1f);
+			if (char.IsUpper(square[0])) piece.tag = piece.name = piece.tag + "King";
+		}
+		GameObject[] taken = provider.whitePieces.Skip(white).Concat(provider.blackPieces.Skip(black)).ToArray();
+		foreach (GameObject piece in taken) piece.transform.position = new Vector3(0, 9, -8);
+		Model.setBoard(board);
+		Engine.Run(0.1f);
+		foreach (GameObject piece in taken) piece.tag = "Dead";
+	}
+
+	/// <summary>Presses on a square and holds the piece there.</summary>
+	public static void Hold(string tag, float seconds)
+	{
+		Input.mousePosition = Host.ScreenOf(tag);
+		Engine.mouseHeld = true;
+		Engine.Run(seconds);
+	}
 }
