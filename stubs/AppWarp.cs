@@ -120,11 +120,15 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 		TcpClient tcp;
 		StreamWriter writer;
 		ConcurrentQueue<string[]> inbox = new ConcurrentQueue<string[]>();
+		SemaphoreSlim arrived = new SemaphoreSlim(0);
+		int pending;
 		List<ConnectionRequestListener> connection = new List<ConnectionRequestListener>();
 		List<NotifyListener> notify = new List<NotifyListener>();
 		List<RoomRequestListener> room = new List<RoomRequestListener>();
 		List<ZoneRequestListener> zone = new List<ZoneRequestListener>();
 		List<TurnBasedRoomListener> turn = new List<TurnBasedRoomListener>();
+
+		static readonly string[] Replies = { "connect", "joinRoom", "subscribe", "liveInfo", "createRoom", "deleteRoom", "startGame", "sendMove" };
 
 		public static void initialize(string apiKey, string secretKey) { instance = new WarpClient(); }
 		public static WarpClient GetInstance() { return instance ?? (instance = new WarpClient()); }
@@ -143,7 +147,7 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 				tcp = new TcpClient(address[0], int.Parse(address[1]));
 				writer = new StreamWriter(tcp.GetStream()) { AutoFlush = true };
 				StreamReader reader = new StreamReader(tcp.GetStream());
-				new Thread(() => { try { string line; while ((line = reader.ReadLine()) != null) inbox.Enqueue(WarpLine.Decode(line)); } catch (IOException) { } }) { IsBackground = true }.Start();
+				new Thread(() => { try { string line; while ((line = reader.ReadLine()) != null) { inbox.Enqueue(WarpLine.Decode(line)); arrived.Release(); } } catch (IOException) { } }) { IsBackground = true }.Start();
 				Send("connect", userName);
 			}
 			catch (SocketException)
@@ -160,7 +164,9 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 
 		void Send(params string[] fields)
 		{
-			if (writer != null && tcp != null) writer.WriteLine(WarpLine.Encode(fields));
+			if (writer == null || tcp == null) return;
+			writer.WriteLine(WarpLine.Encode(fields));
+			pending++;
 		}
 
 		public void JoinRoomInRange(int minUsers, int maxUsers, bool maxPreferred) { Send("joinRange", minUsers.ToString(), maxUsers.ToString()); }
@@ -172,12 +178,24 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 		public void startGame() { Send("startGame"); }
 		public void sendMove(string moveData) { Send("move", moveData); }
 
-		/// <summary>Hands what the server said to the listeners.</summary>
+		bool AwaitReply(out string[] m)
+		{
+			m = null;
+			while (pending > 0 && arrived.Wait(2000))
+				if (inbox.TryDequeue(out m)) return true;
+			return false;
+		}
+
+		/// <summary>
+		/// Hands what the server said to the listeners, waiting for the answers to the requests sent (those
+		/// of the listeners too), so that a frame sees a request through.
+		/// </summary>
 		public void Update()
 		{
 			string[] m;
-			while (inbox.TryDequeue(out m))
+			while (inbox.TryDequeue(out m) || AwaitReply(out m))
 			{
+				if (pending > 0 && Array.IndexOf(Replies, m[0]) >= 0) pending--;
 				byte result = 0;
 				byte.TryParse(m[1], out result);
 				switch (m[0])

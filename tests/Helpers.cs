@@ -14,6 +14,7 @@ public class Session
 
 	public Session(int width = 640, int height = 960)
 	{
+		GlobalContext.isOnlineGame = false;
 		host = new Host(output, width, height);
 	}
 

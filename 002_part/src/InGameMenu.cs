@@ -522,9 +522,9 @@ public class InGameMenu : MonoBehaviour {
 
 
 
-		// Online matches are closed on the service before the result is shown; currentMatch must
-		// be set here.
-		if(Singleton<Manager>.Instance.gameProvider.gameSettings().typeOfGame == TypeOfGame.OnlineGame){
+		// Google Play matches are closed on the service before the result is shown; an AppWarp game
+		// has no match.
+		if(Singleton<Manager>.Instance.gameProvider.gameSettings().typeOfGame == TypeOfGame.OnlineGame && !GlobalContext.isOnlineGame){
 	
 			//end Match
 			GPGTurnBasedMultiplayer.finishMatchWithoutData(Singleton<Manager>.Instance.GPGTBMultiplayerEventListener.currentMatch.matchId);
@@ -567,7 +567,7 @@ public class InGameMenu : MonoBehaviour {
 	/// </summary>
 	public void ShowEndManu(PieceColor _col){
 
-		if(Singleton<Manager>.Instance.gameProvider.gameSettings().typeOfGame == TypeOfGame.OnlineGame){
+		if(Singleton<Manager>.Instance.gameProvider.gameSettings().typeOfGame == TypeOfGame.OnlineGame && !GlobalContext.isOnlineGame){
 			
 			//end Match
 			GPGTurnBasedMultiplayer.finishMatchWithoutData(Singleton<Manager>.Instance.GPGTBMultiplayerEventListener.currentMatch.matchId);

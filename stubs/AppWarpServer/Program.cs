@@ -90,14 +90,16 @@ public class AppWarpServer
 				Send(c, "deleteRoom", rooms.Remove(f[1]) ? "0" : "2", f[1]);
 				break;
 			case "startGame":
-				Send(c, "startGame", c.room == null ? "2" : "0");
 				if (c.room != null) foreach (Client s in c.room.subscribers) Send(s, "gameStarted", c.user, c.room.id, c.room.owner);
+				Send(c, "startGame", c.room == null ? "2" : "0");
 				break;
 			case "move":
+				if (c.room != null)
+				{
+					Client next = c.room.users.FirstOrDefault(u => u != c) ?? c;
+					foreach (Client s in c.room.subscribers) Send(s, "move", c.user, c.room.id, f[1], next.user);
+				}
 				Send(c, "sendMove", c.room == null ? "2" : "0");
-				if (c.room == null) break;
-				Client next = c.room.users.FirstOrDefault(u => u != c) ?? c;
-				foreach (Client s in c.room.subscribers) Send(s, "move", c.user, c.room.id, f[1], next.user);
 				break;
 		}
 	}
