@@ -24,6 +24,7 @@ public class GameLevelTests
 		Assert.Equal(2, On("406"));
 		Assert.Equal(0, On("305"));
 		Assert.Contains("4    .   .   w   .", Host.Board());
+		Assert.Equal(GameModel.BoardText(Session.Model.currentBoard()), Host.Board().Take(8));
 		Assert.False(Session.Model.isPlayer1Turn);
 		s.Do("wait 1", "drag 604 505", "wait 1", "drag 406 604", "wait 1");
 		Assert.Equal(2, On("604"));
