@@ -93,6 +93,10 @@ public class AppWarpTests
 			Assert.False(Session.Model.currentBoard().ContainsKey(new Position("606")));
 			Assert.Equal("Black", Session.PieceOn("505").tag);
 			Assert.Equal("White", Session.PieceOn("406").tag);
+
+			Session.Arrange("w305", "b406");
+			a.Do("drag 305 507", "wait 1");
+			Assert.Contains("chekker white won!.png", Session.Images());
 		}
 		finally
 		{

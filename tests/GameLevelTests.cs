@@ -10,25 +10,18 @@ public class GameLevelTests
 		return new Session().Do(before).Do("tap 2Players buttons.png", "tap button_play_01_off.png", "wait 1.5");
 	}
 
-	static byte On(string tag)
-	{
-		byte b;
-		Session.Model.currentBoard().TryGetValue(new Position(tag), out b);
-		return b;
-	}
-
 	[Fact]
 	public void TwoPlayersMoveInTurnsAndACaptureTakesThePiece()
 	{
 		Session s = TwoPlayers().Do("drag 305 406");
-		Assert.Equal(2, On("406"));
-		Assert.Equal(0, On("305"));
+		Assert.Equal(2, Session.On("406"));
+		Assert.Equal(0, Session.On("305"));
 		Assert.Contains("4    .   .   w   .", Host.Board());
 		Assert.Equal(GameModel.BoardText(Session.Model.currentBoard()), Host.Board().Take(8));
 		Assert.False(Session.Model.isPlayer1Turn);
 		s.Do("wait 1", "drag 604 505", "wait 1", "drag 406 604", "wait 1");
-		Assert.Equal(2, On("604"));
-		Assert.Equal(0, On("505"));
+		Assert.Equal(2, Session.On("604"));
+		Assert.Equal(0, Session.On("505"));
 		Assert.False(GameObManager.pieces.ContainsKey(new Position("505")));
 		Assert.Equal(11, GameObject.FindGameObjectsWithTag("Black").Length + GameObject.FindGameObjectsWithTag("zBlack").Length);
 		Assert.Equal(3, Session.Model.turnHistory.Count);
@@ -38,8 +31,8 @@ public class GameLevelTests
 	public void AnIllegalDropSnapsBack()
 	{
 		TwoPlayers().Do("drag 305 505", "drag 604 503");
-		Assert.Equal(2, On("305"));
-		Assert.Equal(4, On("604"));
+		Assert.Equal(2, Session.On("305"));
+		Assert.Equal(4, Session.On("604"));
 		Assert.Equal(Vector3Of("305"), Session.PieceOn("305").transform.position);
 		Assert.Equal(Vector3Of("604"), Session.PieceOn("604").transform.position);
 		Assert.Empty(Session.Model.turnHistory);
@@ -77,9 +70,9 @@ public class GameLevelTests
 		Assert.Equal("zWhite", Session.PieceOn("101").tag);
 		Assert.True(Session.Model.isPlayer1Turn);
 		s.Do("drag 101 202");
-		Assert.Equal(2, On("101"));
+		Assert.Equal(2, Session.On("101"));
 		s.Do("drag 507 705", "wait 1");
-		Assert.Equal(new byte[] { 2, 0, 0 }, new[] { On("705"), On("406"), On("606") });
+		Assert.Equal(new byte[] { 2, 0, 0 }, new[] { Session.On("705"), Session.On("406"), Session.On("606") });
 		Assert.Equal(2, Session.Model.turnHistory[0].moves.Count);
 		Assert.False(Session.Model.isPlayer1Turn);
 	}
@@ -92,11 +85,11 @@ public class GameLevelTests
 		s.Do("drag 705 806", "wait 1");
 		GameObject king = Session.PieceOn("806");
 		Assert.Equal(new[] { "WhiteKing", "WhiteKing", "whiteKing" }, new[] { king.tag, king.name, king.GetComponent<SpriteRenderer>().sprite.name });
-		Assert.Equal(3, On("806"));
+		Assert.Equal(3, Session.On("806"));
 		GameObject victim = Session.PieceOn("503");
 		s.Do("drag 208 107", "wait 1", "drag 806 301", "wait 1");
-		Assert.Equal(3, On("301"));
-		Assert.Equal(0, On("503"));
+		Assert.Equal(3, Session.On("301"));
+		Assert.Equal(0, Session.On("503"));
 		Assert.Equal("Dead", victim.tag.TrimStart('z'));
 	}
 
@@ -106,10 +99,10 @@ public class GameLevelTests
 		Session s = new Session().Do("tap Settings buttons.png", "tap ok_01.png#1", "tap button_close_01_off.png");
 		s.Do("tap 2Players buttons.png", "tap button_play_01_off.png", "wait 1.5", "drag 305 406", "wait 1", "drag 608 507", "wait 1.5");
 		s.Do("drag 303 404");
-		Assert.Equal(2, On("303"));
+		Assert.Equal(2, Session.On("303"));
 		s.Do("drag 406 608", "wait 1");
-		Assert.Equal(2, On("608"));
-		Assert.Equal(0, On("507"));
+		Assert.Equal(2, Session.On("608"));
+		Assert.Equal(0, Session.On("507"));
 	}
 
 	[Fact]
@@ -120,8 +113,8 @@ public class GameLevelTests
 		Assert.Equal(4, AIPlayer.aiDepth);
 		Session.Arrange("w305", "w101", "b507", "b802");
 		s.Do("drag 305 406", "wait 4");
-		Assert.Equal(4, On("305"));
-		Assert.Equal(0, On("406"));
+		Assert.Equal(4, Session.On("305"));
+		Assert.Equal(0, Session.On("406"));
 		Assert.Equal("Black", Session.PieceOn("305").tag);
 		Assert.True(Session.Model.isPlayer1Turn);
 		Assert.Equal(2, Session.Model.turnHistory.Count);
@@ -195,7 +188,7 @@ public class GameLevelTests
 		s.Do("tap button_sound_01.png");
 		Assert.True(Manager.Instance.SoundManager.music.isPlaying);
 		s.Do("tap button_replay_01.png", "wait 3");
-		Assert.Equal(2, On("305"));
+		Assert.Equal(2, Session.On("305"));
 		Assert.Empty(Session.Model.turnHistory);
 		Assert.Equal("White", Session.PieceOn("305").tag);
 		s.Do("tap button_settings_01.png", "tap button_home_01.png");

@@ -25,13 +25,6 @@ public class GooglePlayTests : IDisposable
 		return new Session().Do("tap NetworkGames.png").Do(lines);
 	}
 
-	static byte On(string tag)
-	{
-		byte b;
-		Session.Model.currentBoard().TryGetValue(new Position(tag), out b);
-		return b;
-	}
-
 	[Fact]
 	public void AutoMatchAndActiveGamesPassTheBoardTurnedAround()
 	{
@@ -42,13 +35,13 @@ public class GooglePlayTests : IDisposable
 
 		Session b = As("b", "tap AutoMatch buttons_EN_on.png", "wait 1");
 		Assert.Equal(PieceColor.Black, Session.Model.gameSettings().colorPlayer1);
-		Assert.Equal(new byte[] { 4, 0 }, new[] { On("503"), On("604") });
+		Assert.Equal(new byte[] { 4, 0 }, new[] { Session.On("503"), Session.On("604") });
 		Assert.Equal("Black", Session.PieceOn("503").tag);
 		Assert.True(Session.Model.isPlayer1Turn);
 		b.Do("drag 303 404", "wait 1.5");
 
 		As("a", "tap ActiveGames buttons_EN_on.png", "wait 1");
-		Assert.Equal(new byte[] { 2, 4, 0 }, new[] { On("406"), On("505"), On("606") });
+		Assert.Equal(new byte[] { 2, 4, 0 }, new[] { Session.On("406"), Session.On("505"), Session.On("606") });
 		Assert.True(Session.Model.isPlayer1Turn);
 		Assert.Equal("White", Session.PieceOn("406").tag);
 	}

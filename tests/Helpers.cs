@@ -27,6 +27,14 @@ public class Session
 	public static string[] Images() { return Host.Visible().Select(e => e.imageName).ToArray(); }
 	public static string Text() { return Host.Visible().OfType<UITextInstance>().Select(t => t.text).FirstOrDefault(); }
 	public static GameModel Model { get { return Manager.Instance.gameProvider.gameModel(); } }
+	/// <summary>The model's piece on a square, 0 for none.</summary>
+	public static byte On(string tag)
+	{
+		byte b;
+		Model.currentBoard().TryGetValue(new Position(tag), out b);
+		return b;
+	}
+
 	public static GameObject PieceOn(string tag) { return GameObManager.pieces[new Position(tag)]; }
 
 	/// <summary>Sets up a position, as "w305" (w/b men, W/B kings), on the model and the board's pieces.</summary>
