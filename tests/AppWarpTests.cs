@@ -61,6 +61,8 @@ public class AppWarpTests
 		int port = FreePort();
 		TcpListener server = AppWarpServer.Listen(port);
 		Environment.SetEnvironmentVariable("APPWARP_SERVER", "localhost:" + port);
+		string store = Path.Combine(Path.GetTempPath(), "gpg-test-" + port);
+		Environment.SetEnvironmentVariable("GPG_STORE", store);
 		try
 		{
 			Session a = new Session().Do("warp");
@@ -101,6 +103,8 @@ public class AppWarpTests
 		finally
 		{
 			Environment.SetEnvironmentVariable("APPWARP_SERVER", null);
+			Environment.SetEnvironmentVariable("GPG_STORE", null);
+			if (Directory.Exists(store)) Directory.Delete(store, true);
 			server.Stop();
 		}
 	}
