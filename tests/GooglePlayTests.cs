@@ -10,6 +10,7 @@ public class GooglePlayTests : IDisposable
 	public GooglePlayTests()
 	{
 		Environment.SetEnvironmentVariable("GPG_STORE", store);
+		GPGSEventListener.score = 0;
 	}
 
 	public void Dispose()

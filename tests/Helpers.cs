@@ -15,7 +15,6 @@ public class Session
 	public Session(int width = 640, int height = 960)
 	{
 		GlobalContext.isOnlineGame = false;
-		GPGSEventListener.score = 0;
 		host = new Host(output, width, height);
 	}
 
