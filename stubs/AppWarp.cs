@@ -66,12 +66,10 @@ namespace com.shephertz.app42.gaming.multiplayer.client.events
 	}
 	public class MoveEvent
 	{
-		string sender, roomId, moveData, nextTurn;
-		public MoveEvent(string sender, string roomId, string moveData, string nextTurn) { this.sender = sender; this.roomId = roomId; this.moveData = moveData; this.nextTurn = nextTurn; }
+		string sender, moveData;
+		public MoveEvent(string sender, string moveData) { this.sender = sender; this.moveData = moveData; }
 		public string getSender() { return sender; }
-		public string getRoomId() { return roomId; }
 		public string getMoveData() { return moveData; }
-		public string getNextTurn() { return nextTurn; }
 	}
 	public class LiveUserInfoEvent { }
 	public class AllRoomsEvent { }
@@ -210,7 +208,7 @@ namespace com.shephertz.app42.gaming.multiplayer.client
 					case "sendMove": foreach (var l in turn) l.onSendMoveDone(result); break;
 					case "userJoined": foreach (var l in notify) l.onUserJoinedRoom(new RoomData(m[1]), m[2]); break;
 					case "gameStarted": foreach (var l in notify) l.onGameStarted(m[1], m[2], m[3]); break;
-					case "move": foreach (var l in notify) l.onMoveCompleted(new MoveEvent(m[1], m[2], m[3], m[4])); break;
+					case "move": foreach (var l in notify) l.onMoveCompleted(new MoveEvent(m[1], m[3])); break;
 				}
 			}
 		}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class RevMob
 {
-	public enum Test { DISABLED, WITH_ADS, WITHOUT_ADS }
+	public enum Test { DISABLED }
 
 	public static RevMob Start(Dictionary<string, string> appIds, string gameObjectName) { return new RevMob(); }
 	public void SetTestingMode(Test mode) { }
