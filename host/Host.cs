@@ -53,6 +53,13 @@ public class Host
 			case "drag":
 				Drag(words[1], words[2]);
 				break;
+			case "hold":
+				Input.mousePosition = ScreenOf(words[1]);
+				Engine.mouseHeld = true;
+				Engine.Run(0.6f);
+				Print();
+				Engine.mouseHeld = false;
+				break;
 			case "wait":
 				Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
 				break;
@@ -65,7 +72,7 @@ public class Host
 			case "":
 				return true;
 			default:
-				output.WriteLine("commands: tap IMAGE[#N], drag FROM TO, wait SECONDS, warp, quit");
+				output.WriteLine("commands: tap IMAGE[#N], drag FROM TO, hold SQUARE, wait SECONDS, warp, quit");
 				return true;
 		}
 		Engine.Run(0.1f);
@@ -144,7 +151,7 @@ public class Host
 		{
 			Vector3 p = piece.transform.position;
 			string tag = piece.tag.TrimStart('z');
-			if (tag == "Dead" || p.z < -1) continue;
+			if (tag == "Dead") continue;
 			byte type = (byte)(tag.StartsWith("White") ? 2 : 4);
 			pieces[new Position((int)Math.Round(p.y + 3.5f), (int)Math.Round(p.x + 3.5f))] = (byte)(type + (tag.EndsWith("King") ? 1 : 0));
 		}

@@ -81,15 +81,17 @@ public class GameLevelTests
 	public void AManOnTheFarRowIsCrownedAndAKingTakesAlongTheDiagonal()
 	{
 		Session s = TwoPlayers();
-		Session.Arrange("w705", "w101", "b503", "b208");
-		s.Do("drag 705 806", "wait 1");
-		GameObject king = Session.PieceOn("806");
+		Session.Arrange("w604", "w101", "b705", "b707", "b406", "b208");
+		s.Do("drag 604 806", "wait 1");
+		Assert.Equal("WhiteKing", Session.PieceOn("806").tag);
+		s.Do("drag 806 608", "wait 1");
+		GameObject king = Session.PieceOn("608");
 		Assert.Equal(new[] { "WhiteKing", "WhiteKing", "whiteKing" }, new[] { king.tag, king.name, king.GetComponent<SpriteRenderer>().sprite.name });
-		Assert.Equal(3, Session.On("806"));
-		GameObject victim = Session.PieceOn("503");
-		s.Do("drag 208 107", "wait 1", "drag 806 301", "wait 1");
-		Assert.Equal(3, Session.On("301"));
-		Assert.Equal(0, Session.On("503"));
+		Assert.Equal(3, Session.On("608"));
+		GameObject victim = Session.PieceOn("406");
+		s.Do("drag 208 107", "wait 1", "drag 608 204", "wait 1");
+		Assert.Equal(3, Session.On("204"));
+		Assert.Equal(0, Session.On("406"));
 		Assert.Equal("Dead", victim.tag.TrimStart('z'));
 	}
 

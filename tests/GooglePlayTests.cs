@@ -48,6 +48,18 @@ public class GooglePlayTests : IDisposable
 	}
 
 	[Fact]
+	public void AHandOverWhoseBoardHasTakenPiecesEndsInTheWin()
+	{
+		Session a = As("a", "tap AutoMatch buttons_EN_on.png", "wait 1.5");
+		Session.Arrange("w103", "b305");
+		a.Do("drag 103 204", "wait 1.5");
+		Session b = As("b", "tap AutoMatch buttons_EN_on.png", "wait 1", "drag 604 806", "wait 1");
+		Assert.Contains("chekker black won!.png", Session.Images());
+		Assert.Contains(" finished", b.output.ToString());
+		Assert.Equal(3, GPGSEventListener.score);
+	}
+
+	[Fact]
 	public void ActiveGamesWithNoMatchOnThisPlayersTurnOpensNothing()
 	{
 		Session s = As("a", "tap ActiveGames buttons_EN_on.png");

@@ -124,11 +124,11 @@ public class DragDrop : GameObManager
                 gameModelProvider.blackPieces[i].gameObject.tag = "z" + gameModelProvider.blackPieces[i].gameObject.tag;
 
             }
-            setKingTemp = isKing;
+            setKingTemp = Piece.isKing((Piece.PieceType)gameModel.currentBoard()[MovesTo]);
             changeTagTemp = gameModel.isPlayer1Turn ? "White" : "Black";
             changeTagToKing = (setKingTemp == true && gameModel.isPlayer1Turn == true) ? "WhiteKing" : "BlackKing";
             // Strips the "z" from the jumping piece only, so it alone can go on. The king state is
-            // the one captured before CheckForKing ran.
+            // the model's after this step, so a man crowned by this jump stays a king.
             gameObject.tag = setKingTemp ? changeTagToKing : changeTagTemp;
         }
         else

@@ -68,8 +68,16 @@ public class GPGTBMultiplayerEventListener : MonoBehaviour
 		for (; black < 12; black++) TakeOff(provider.blackPieces[black]);
 	}
 
+	/// <summary>Like GameObManager.KillPieces, drops the piece's entries, since a "Dead" piece's trigger exit is ignored.</summary>
 	void TakeOff(GameObject piece)
 	{
+		foreach (KeyValuePair<Position, GameObject> p in new Dictionary<Position, GameObject>(GameObManager.pieces))
+			if (p.Value == piece)
+			{
+				GameObManager.pieces.Remove(p.Key);
+				GameObManager.triggedWithMe.Remove(Convert.ToInt32(p.Key.ToTag()));
+			}
+		GameObManager.killedPieces.Remove(piece);
 		piece.tag = "Dead";
 		piece.transform.position = new Vector3(0, 9, -8);
 	}
