@@ -54,9 +54,7 @@ public class Host
 				Drag(words[1], words[2]);
 				break;
 			case "hold":
-				Input.mousePosition = ScreenOf(words[1]);
-				Engine.mouseHeld = true;
-				Engine.Run(0.6f);
+				Hold(words[1], 0.6f);
 				Print();
 				Engine.mouseHeld = false;
 				break;
@@ -109,12 +107,18 @@ public class Host
 		return Camera.main.WorldToScreenPoint(Square(p.row, p.cell));
 	}
 
+	/// <summary>Presses on a square and holds the piece there.</summary>
+	public static void Hold(string tag, float seconds)
+	{
+		Input.mousePosition = ScreenOf(tag);
+		Engine.mouseHeld = true;
+		Engine.Run(seconds);
+	}
+
 	/// <summary>Press on FROM, hold half a second, move to TO and let go.</summary>
 	void Drag(string from, string to)
 	{
-		Input.mousePosition = ScreenOf(from);
-		Engine.mouseHeld = true;
-		Engine.Run(0.5f);
+		Hold(from, 0.5f);
 		Input.mousePosition = ScreenOf(to);
 		Engine.Frame();
 		Engine.mouseHeld = false;

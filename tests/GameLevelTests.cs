@@ -48,10 +48,10 @@ public class GameLevelTests
 	public void HoldingAPieceMarksItsSquaresInTwoPlayerGamesButNotAtDifficultyFour()
 	{
 		TwoPlayers();
-		Session.Hold("305", 0.6f);
+		Host.Hold("305", 0.6f);
 		Assert.Equal(new[] { "404", "406" }, Hints());
 		new Session().Do("tap 1Player buttons.png", "tap arrowR.png#1", "tap arrowR.png#1", "tap arrowR.png#1", "tap button_play_01_off.png", "wait 1.5");
-		Session.Hold("305", 0.6f);
+		Host.Hold("305", 0.6f);
 		Assert.Empty(Hints());
 	}
 
@@ -204,7 +204,7 @@ public class GameLevelTests
 		s.Do("tap 2Players buttons.png", "tap button_play_01_off.png", "wait 1.5");
 		Session.Arrange("w305", "b406", "b802");
 		GameObject enemy = Session.PieceOn("406");
-		Session.Hold("305", 0.7f);
+		Host.Hold("305", 0.7f);
 		Assert.Equal(enemy, Manager.Instance.gameProvider.pieceToStopShaking);
 		Assert.Contains("[audio] play Sounds/Shaking", s.output.ToString());
 	}

@@ -57,12 +57,4 @@ public class Session
 		Engine.Run(0.1f);
 		foreach (GameObject piece in taken) piece.tag = "Dead";
 	}
-
-	/// <summary>Presses on a square and holds the piece there.</summary>
-	public static void Hold(string tag, float seconds)
-	{
-		Input.mousePosition = Host.ScreenOf(tag);
-		Engine.mouseHeld = true;
-		Engine.Run(seconds);
-	}
 }

@@ -71,11 +71,12 @@ public class GPGTBMultiplayerEventListener : MonoBehaviour
 	/// <summary>Like GameObManager.KillPieces, drops the piece's entries, since a "Dead" piece's trigger exit is ignored.</summary>
 	void TakeOff(GameObject piece)
 	{
-		foreach (KeyValuePair<Position, GameObject> p in new Dictionary<Position, GameObject>(GameObManager.pieces))
+		foreach (KeyValuePair<Position, GameObject> p in GameObManager.pieces)
 			if (p.Value == piece)
 			{
 				GameObManager.pieces.Remove(p.Key);
 				GameObManager.triggedWithMe.Remove(Convert.ToInt32(p.Key.ToTag()));
+				break;
 			}
 		GameObManager.killedPieces.Remove(piece);
 		piece.tag = "Dead";

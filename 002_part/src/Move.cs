@@ -3,11 +3,11 @@ using System.Collections.Generic;
 /// <summary>The board byte values of a taken piece, as Piece.PieceType.</summary>
 public enum KilledPiece : byte
 {
-	Empty = 0,
-	White = 2,
-	WhiteKing = 3,
-	Black = 4,
-	BlackKing = 5,
+	Empty = Piece.PieceType.Empty,
+	White = Piece.PieceType.White,
+	WhiteKing = Piece.PieceType.WhiteKing,
+	Black = Piece.PieceType.Black,
+	BlackKing = Piece.PieceType.BlackKing,
 }
 
 /// <summary>
