@@ -144,6 +144,12 @@ public class GameLevelTests
 		Assert.Contains("bg_result.png", Session.Images());
 		Assert.Contains("won!.png", Session.Images());
 		Assert.Contains("chekker black won!.png", Session.Images());
+
+		s = new Session().Do("tap 1Player buttons.png", "tap arrowR.png#3", "tap button_play_01_off.png", "wait 2");
+		Session.Arrange("w305", "b406");
+		s.Do("drag 305 507", "wait 300");
+		Assert.Contains("chekker white won!.png", Session.Images());
+		Assert.DoesNotContain("chekker black won!.png", Session.Images());
 	}
 
 	[Fact]

@@ -48,6 +48,11 @@ public class MainMenuTests
 		new Session().Do("tap 1Player buttons.png", "tap button_close_01_off.png");
 		Assert.Contains("NetworkGames.png", Session.Images());
 		Assert.DoesNotContain("one_01.png", Session.Images());
+
+		new Session().Do("tap 1Player buttons.png", "tap arrowR.png#3", "tap button_close_01_off.png", "tap 1Player buttons.png", "tap arrowR.png#3");
+		Assert.Equal("5", Session.Text());
+		new Session().Do("tap Childrens buttons.png", "tap 2Players buttons.png", "tap arrowR.png#2", "tap arrowR.png#2", "tap arrowR.png#2", "tap button_close_01_off.png", "tap 2Players buttons.png", "tap arrowR.png#2");
+		Assert.Equal(new[] { "Checker blue.png", "Checker orange.png" }, Session.Images().Where(i => i.StartsWith("Checker")));
 	}
 
 	[Fact]

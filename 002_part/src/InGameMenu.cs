@@ -96,7 +96,7 @@ public class InGameMenu : MonoBehaviour {
 		
 		// Counts down once per second. The on-screen text is neither zero-padded nor shown with a
 		// colon, so 65 s left reads "1.5".
-		while (timer >= 0) {
+		while (timer > 0) {
 			
 			yield return new WaitForSeconds(1);
 			
@@ -104,9 +104,9 @@ public class InGameMenu : MonoBehaviour {
 			TimeSpan t = TimeSpan.FromSeconds(timer);
 			txtTimer.text = string.Empty + t.Minutes + "." + t.Seconds;
 			
-			// The end screen fires once, on the tick after 0 when timer reaches -1; player 2's
-			// colour is shown as the winner.
-			if(timer < 0){
+			// The end screen fires once, on the tick that reaches 0; player 2's colour is shown as
+			// the winner.
+			if(timer <= 0){
 				Singleton<Manager>.Instance.InGameMenuOb.ShowEndManu(Singleton<Manager>.Instance.gameProvider.gameSettings().colorPlayer2);
 			}
 		}
@@ -683,7 +683,8 @@ public class InGameMenu : MonoBehaviour {
 		case GameMenu.End:
 
 
-			
+			// The game is over, so the countdown stops and can't name a second winner.
+			StopCoroutine("Timer");
 			btSettings.hidden = true;
 			// The result screen does not clear its label sprites. A later end screen depends on
 			// ShowEndManu or this block hiding the old ones first.

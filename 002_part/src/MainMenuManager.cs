@@ -533,6 +533,7 @@ public class MainMenuManager : MonoBehaviour
 		btArrowPVAiR.onTouchUpInside -= HandleBTArrowPVAIR;
 		
 		Singleton<Manager>.Instance.gameProvider.timerAI = 0;
+		timerCounterArrow = 1;
 		menu = MainMenu.Main;
 		HandleMenu();
 	}
@@ -575,9 +576,10 @@ public class MainMenuManager : MonoBehaviour
 				
 				
 				HideBtsFroMainMenu();
-				// Going back to the main menu resets player 1's kid colour counter to Blue. Player
-				// 2's counter and the difficulty counter are reset elsewhere, or not at all.
+				// Going back to the main menu resets the kid colour counters, player 1's to Blue and
+				// player 2's to Green. The difficulty counter is reset in HandleBtClose.
 				kidsPieceCounterPlayer1 = 1;
+				kidsPieceCounterPlayer2 = 2;
 
 				break;
 				
@@ -708,27 +710,27 @@ public class MainMenuManager : MonoBehaviour
 	void HandleBTArrowPVAIL (UIButton obj)
 	{
 
-			// The timer steps are 0 (off), 5, 10 and 15 seconds. timerCounterArrow runs from 1 to
-			// 3, and on the 15-second step it stays at 3. Example: pressing right three times
-			// gives 5, then 10, then 15.
+			// The timer steps are 0 (off), 5, 10 and 15 minutes. timerCounterArrow runs from 1 to
+			// 4, one step each. Example: pressing right three times gives 5, then 10, then 15.
 			switch (timerCounterArrow) {
-			case 3:
+			case 4:
 				txtTimer.text = "10";
 				Singleton<Manager>.Instance.gameProvider.timerAI = 10;
 				timerCounterArrow--;
 				break;
-			case 2:
+			case 3:
 				txtTimer.text = "5";
 				Singleton<Manager>.Instance.gameProvider.timerAI = 5;
 				timerCounterArrow--;
 				break;
-			// At step 1 the timer switches off but the counter stays at 1, so pressing left again
-			// does nothing new.
-			case 1:
+			// From 5 the timer switches off and the counter goes back to 1, where pressing left
+			// again does nothing.
+			case 2:
 				spOff.hidden = false;
 				txtTimer.hidden = true;
 				Singleton<Manager>.Instance.gameProvider.timerAI = 0;
 				txtTimer.text = "0";
+				timerCounterArrow--;
 				break;
 			default:
 				break;
@@ -751,10 +753,11 @@ public class MainMenuManager : MonoBehaviour
 				timerCounterArrow++;
 				break;
 			case 3:
-				// At step 3 the timer goes up to 15 without moving the counter. The first left
+				// From 10 the timer goes up to 15, its top, and the counter to 4. The first left
 				// press after that gives 10.
 				Singleton<Manager>.Instance.gameProvider.timerAI = 15;
 				txtTimer.text = "15";
+				timerCounterArrow++;
 				break;
 			default:
 				break;
@@ -1039,7 +1042,7 @@ public class MainMenuManager : MonoBehaviour
 				_kidsPieces[1].hidden = false;
 				gameSettings.colorPlayer1 = PieceColor.Green;
 				if(menu == MainMenu.PlayerVsComp)
-					gameSettings.colorPlayer2 = PieceColor.Blue;
+					gameSettings.colorPlayer2 = PieceColor.Yellow;
 			}
 			break;
 		case 2:
@@ -1179,8 +1182,8 @@ public class MainMenuManager : MonoBehaviour
 	
 	public void HandleLangChange( UIButton sender )
 	{
-		// The language cycles EN, then RU, then CN, then back to EN. clickCounter starts at 0 in
-		// every scene, whatever language is saved, so the first press always picks RU.
+		// The language cycles EN, then RU, then CN, then back to EN. clickCounter starts at the
+		// saved language, set in SetLangInSettings, so the first press picks the next one.
 		clickCounter++;
 		switch(clickCounter){
 		case 1:
@@ -1300,9 +1303,11 @@ public class MainMenuManager : MonoBehaviour
 			break;
 			case "RU":
 			langPics[1].hidden = false;
+			clickCounter = 1;
 			break;
 			case "CN":
 			langPics[2].hidden = false;
+			clickCounter = 2;
 			break;
 			default:
 			langPics[0].hidden = false;
