@@ -1,7 +1,7 @@
 using UnityEngine;
 
-[global::System.Serializable]
-public partial class TestTouch : global::UnityEngine.MonoBehaviour
+[System.Serializable]
+public partial class TestTouch : MonoBehaviour
 {
     public virtual void Start()
     {
@@ -16,28 +16,25 @@ public partial class TestTouch : global::UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void OnMouseDown()
     {
-        screenPoint = global::UnityEngine.Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
+        screenPoint = Camera.main.WorldToScreenPoint(transform.position);
         // Offset keeps the grab point under the cursor, so the object does not jump to centre on
         // the mouse; the cursor is unprojected at the object's own depth.
-        offset = this.gameObject.transform.position - UnityEngine.Camera.main.ScreenToWorldPoint(new UnityEngine.Vector3(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, screenPoint.z));
-        UnityEngine.Screen.showCursor = false;
-        return;
+        offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
+        Screen.showCursor = false;
     }
 
     public virtual void OnMouseDrag()
     {
         // Reusing the depth captured on press keeps the object at its original distance from the
         // camera while dragging.
-        curScreenPoint = new UnityEngine.Vector3(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, screenPoint.z);
-        curPosition = UnityEngine.Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
-        ((UnityEngine.Component)this).transform.position = curPosition;
-        return;
+        curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
+        curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
+        transform.position = curPosition;
     }
 
     public virtual void OnMouseUp()
     {
-        UnityEngine.Screen.showCursor = true;
-        return;
+        Screen.showCursor = true;
     }
 
 }
