@@ -150,7 +150,7 @@ public class GameModelProvider: MonoBehaviour, GameModelDelegate
 	
 		}
 	
-		if (Manager.Instance.menuToolKitStr == "UIiphoneHD" && isKidGame && isIphone5 &&
+		if (Manager.Instance.menuToolKitStr == Consts.IPHONE_HD && isKidGame && isIphone5 &&
 		    gameSettings().typeOfGame != TypeOfGame.OnlineGame)
 		{
 			GameObject.FindGameObjectWithTag("board").GetComponent<SpriteRenderer>().sprite = kidsBackgroundIphone;
@@ -242,15 +242,15 @@ public class GameModelProvider: MonoBehaviour, GameModelDelegate
 			switch (_pieceCol)
 			{
 			case PieceColor.Blue:
-				return setSprite ? "Blue" : "BlueAnim";
+				return setSprite ? Consts.BLUE : Consts.BLUE_ANIM;
 			case PieceColor.Green:
-				return setSprite ? "Green" : "GreenAnim" ;
+				return setSprite ? Consts.GREEN : Consts.GREEN_ANIM ;
 			case PieceColor.Orange:
-				return setSprite ? "Orange" : "OrangeAnim" ;
+				return setSprite ? Consts.ORANGE : Consts.ORANGE_ANIM ;
 			case PieceColor.Yellow:
-				return setSprite ? "Yellow" : "KidsAnimYallow" ;
+				return setSprite ? Consts.YELLOW : Consts.YELLOW_ANIM ;
 			case PieceColor.Pink:
-				return setSprite ? "Pink" : "PinkAnim" ;
+				return setSprite ? Consts.PINK : Consts.PINK_ANIM ;
 			}
 		}
 		
@@ -259,15 +259,15 @@ public class GameModelProvider: MonoBehaviour, GameModelDelegate
 			switch (_pieceCol)
 			{
 			case PieceColor.Blue:
-				return "BlueDeath" ;
+				return Consts.BLUE_DEATH ;
 			case PieceColor.Green:
-				return "GreenDeath" ;
+				return Consts.GREEN_DEATH ;
 			case PieceColor.Orange:
-				return "OrangeDeath" ;
+				return Consts.ORANGE_DEATH ;
 			case PieceColor.Yellow:
-				return "YellowDeath";
+				return Consts.YELLOW_DEATH;
 			case PieceColor.Pink:
-				return "PinkDeath" ;
+				return Consts.PINK_DEATH ;
 			}
 		}
 		

@@ -781,13 +781,13 @@ public class InGameMenu : MonoBehaviour {
 		// the inspector.
 		switch(Singleton<Manager>.Instance.menuToolKitStr){
 			
-		case "UIiphoneHD":
+		case Consts.IPHONE_HD:
 			setLangIphone();
 			break;
-		case "UIipad":
+		case Consts.IPAD:
 			setLangIPad();
 			break;
-		case "UIipadHD":
+		case Consts.IPAD_HD:
 			setLangIPadHD();
 			break;
 			

@@ -1318,13 +1318,13 @@ public class MainMenuManager : MonoBehaviour
 	private void SetUIToolKit(){
 		// An unknown device name falls back to the iPhone atlas.
 		switch(Singleton<Manager>.Instance.menuToolKitStr){
-		case "UIiphoneHD":
+		case Consts.IPHONE_HD:
 			setLangIphone();
 			break;
-		case "UIipad":
+		case Consts.IPAD:
 			setLangIPad();
 			break;
-		case "UIipadHD":
+		case Consts.IPAD_HD:
 			setLangIPadHD();
 			break;
 		default:
