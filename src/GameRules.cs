@@ -336,7 +336,7 @@ public class GameRules : GameObManager
 
     public void PlayWinLoseSFX(GameModel gameModel)
     {
-        if (gameModel.gameSettings().typeOfGame ==0 && gameModel.gameSettings().typeOfGame == TypeOfGame.OnlineGame)
+        if (gameModel.gameSettings().typeOfGame == TypeOfGame.Local && gameModel.gameSettings().typeOfGame == TypeOfGame.OnlineGame)
         {
             Singleton<Manager>.Instance.SoundManager.StopBackgroundMusic();
             Singleton<Manager>.Instance.SoundManager.PlayWinPVPSFX();

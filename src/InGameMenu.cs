@@ -432,20 +432,20 @@ public class InGameMenu : MonoBehaviour {
 		GameModel gameModel = Singleton<Manager>.Instance.gameProvider.gameModel();
 		// Waits 0.5 s first so the sprite changes after a move-back tween has had time to finish.
 		yield return new WaitForSeconds(0.5f);
-		switch (_pieceSprite)
+		switch ((Piece.PieceType)_pieceSprite)
 		{
-		case 2:
+		case Piece.PieceType.White:
 			GameObManager.pieces[pos].GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer1,false);
 			if(Singleton<Manager>.Instance.gameProvider.isKidGame){
 				GameObManager.pieces[pos].GetComponent<Animator>().Play(Singleton<Manager>.Instance.gameProvider.AnimationNameChecker(gameModel.gameSettings().colorPlayer1,false,false));
 			}
 			GameObManager.pieces[pos].tag = "White";
 			break;
-		case 3:
+		case Piece.PieceType.WhiteKing:
 			GameObManager.pieces[pos].GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer1,true);
 			GameObManager.pieces[pos].tag = "WhiteKing";		
 			break;
-		case 4:
+		case Piece.PieceType.Black:
 			GameObManager.pieces[pos].GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer2,false);
 
 			if(Singleton<Manager>.Instance.gameProvider.isKidGame){
@@ -453,7 +453,7 @@ public class InGameMenu : MonoBehaviour {
 			}
 			GameObManager.pieces[pos].tag = "Black";
 			break;
-		case 5:
+		case Piece.PieceType.BlackKing:
 			GameObManager.pieces[pos].GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer2,true);
 
 			GameObManager.pieces[pos].tag = "BlackKing";
