@@ -33,7 +33,6 @@ public class DragDrop : GameObManager
     Position killed;
     bool amIKing;
     KilledPiece killedPieceEnum;
-    GameObject obj1;
     List<Move> l = new List<Move>();
     void Start()
     {
@@ -250,25 +249,23 @@ public class DragDrop : GameObManager
         GameModel gameModel = Singleton<Manager>.Instance.gameProvider.gameModel();
         if (_to.row == 0 && !gameModel.isPlayer1Turn)
         {
-            obj1 = this.gameObject;
             if (gameObject.GetComponent<Animator>().enabled == true)
             {
                 gameObject.GetComponent<Animator>().enabled = false;
             }
-            obj1.gameObject.GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer2, true);
-            obj1.gameObject.tag = "BlackKing";
-            obj1.gameObject.name = "BlackKing";
+            gameObject.GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer2, true);
+            gameObject.tag = "BlackKing";
+            gameObject.name = "BlackKing";
         }
         else if (_to.row == Singleton<Manager>.Instance.gameProvider.gameModel().rows - 1 && gameModel.isPlayer1Turn)
         {
-            obj1 = this.gameObject;
             if (gameObject.GetComponent<Animator>().enabled == true)
             {
                 gameObject.GetComponent<Animator>().enabled = false;
             }
-            obj1.gameObject.GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer1, true);
-            obj1.gameObject.tag = "WhiteKing";
-            obj1.gameObject.name = "WhiteKing";
+            gameObject.GetComponent<SpriteRenderer>().sprite = Singleton<Manager>.Instance.gameProvider.SpriteChecker(gameModel.gameSettings().colorPlayer1, true);
+            gameObject.tag = "WhiteKing";
+            gameObject.name = "WhiteKing";
         }
     }
     void HideHelper()

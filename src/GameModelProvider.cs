@@ -555,8 +555,8 @@ public class GameModelProvider: MonoBehaviour, GameModelDelegate
 		print ("Enable Movement");
 		for( int i = 0; i < 12 ; ++i){
 			// TrimStart removes every leading "z", so a tag is fully restored whatever its count.
-			whitePieces[i].gameObject.tag = whitePieces[i].gameObject.tag.TrimStart (new char[1]{'z'});
-			blackPieces[i].gameObject.tag = blackPieces[i].gameObject.tag.TrimStart (new char[1]{'z'});
+			whitePieces[i].gameObject.tag = whitePieces[i].gameObject.tag.TrimStart ('z');
+			blackPieces[i].gameObject.tag = blackPieces[i].gameObject.tag.TrimStart ('z');
 		}
 		
 		if(gameSettings().typeOfGame == TypeOfGame.AI)
@@ -574,15 +574,13 @@ public class GameModelProvider: MonoBehaviour, GameModelDelegate
 
 	private void ScaleBackGround()
 	{
-		GameObject board = GameObject.FindGameObjectWithTag("board").gameObject;
+		GameObject board = GameObject.FindGameObjectWithTag("board");
 		print("ff "+board);
 		// Only the y scale follows the camera. For example, CameraSize 10 gives a scale of (1, 1).
 		float scaleMul = Manager.Instance.CameraSize * 0.10f;
 
 		print("fwewe " + scaleMul + " fg " + Manager.Instance.CameraSize);
-		Vector2 vec = board.transform.localScale;
-		vec = (new Vector2(1f,scaleMul));
-		board.transform.localScale = vec;
+		board.transform.localScale = new Vector2(1f,scaleMul);
 		
 		print(scaleMul);	
 	}

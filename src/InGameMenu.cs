@@ -51,8 +51,6 @@ public class InGameMenu : MonoBehaviour {
 	private UIButton btNo;
 
 	
-	private GameObject obj1;
-	private GameObject obj2;
 	
 	//piece for move back
 	public static GameObject deadPiece;

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 using UnityEngine;
 
 public enum MainMenu {Main, playerVsPlayer, PlayerVsComp, Settings, OnlineGame}
@@ -84,13 +82,6 @@ public class MainMenuManager : MonoBehaviour
 		SetUIToolKit();
 	}
 	
-
-	static Dictionary<string, int> ae;
-	static Dictionary<string, int> af;
-	
-	static Dictionary<string, int> ag;
-	static Dictionary<string, int> ah;
-	static Dictionary<string, int> ai;
 	// Use this for initialization
 	void Start ()
 	{
