@@ -19,7 +19,7 @@ public class Appwarp : MonoBehaviour
 	NotificationListener notificationListener = new NotificationListener();
 	RoomReqListener roomReqListener = new RoomReqListener();
 	ZoneRequest zoneRequest = new ZoneRequest();
-	TurnBasedRoom tuneBaseRoom = new TurnBasedRoom();	
+	TurnBasedRoom turnBasedRoom = new TurnBasedRoom();	
 
     void Awake()
     {
@@ -37,7 +37,7 @@ public class Appwarp : MonoBehaviour
 			WarpClient.GetInstance().AddNotificationListener(notificationListener);
 			WarpClient.GetInstance().AddRoomRequestListener(roomReqListener);
 			WarpClient.GetInstance().AddZoneRequestListener(zoneRequest);
-			WarpClient.GetInstance().AddTurnBasedRoomRequestListener(tuneBaseRoom);
+			WarpClient.GetInstance().AddTurnBasedRoomRequestListener(turnBasedRoom);
 			GlobalContext.localUsername = System.DateTime.UtcNow.Ticks.ToString();
 			WarpClient.GetInstance().Connect(GlobalContext.localUsername);
 			updateAppWarp = true;

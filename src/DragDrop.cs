@@ -12,7 +12,7 @@ public class DragDrop : GameObManager
     RaycastHit hit;
     Vector2 mousePos;
     Ray ray;
-    // Note(56): string that I put at tag of box were my piece triggered
+    // string that I put at tag of box were my piece triggered
     string triggedTag;
     Vector3 point;
     Vector3 setPos;
@@ -33,7 +33,7 @@ public class DragDrop : GameObManager
     Position killed;
     bool amIKing;
     KilledPiece killedPieceEnum;
-    List<Move> l = new List<Move>();
+    List<Move> moves = new List<Move>();
     void Start()
     {
         // Registers this piece under its starting tag so the win check can look for any remaining
@@ -103,7 +103,7 @@ public class DragDrop : GameObManager
             killedPieceEnum = (KilledPiece)gameModel.currentBoard()[killed];
         }
         move = new Move(MovesFrom, MovesTo, killed, isKing, killedPieceEnum);
-        l.Add(move);
+        moves.Add(move);
         gameModel.ApplyMove(move);
         _attackMoves = gameModel.GetAttackMoves(MovesTo);
         amIKing = (move.endPos.row == 0 || move.endPos.row == gameModel.rows - 1) ? true : false;
@@ -132,14 +132,14 @@ public class DragDrop : GameObManager
         }
         else
         {
-            // The turn is finished. It copies the accumulated steps so later additions to l do not
+            // The turn is finished. It copies the accumulated steps so later additions to moves do not
             // change the recorded turn.
             turn = new Turn();
             turn.isWhite = gameModel.isPlayer1Turn;
             List<Move> tempList = new List<Move>();
-            tempList.AddRange(l);
+            tempList.AddRange(moves);
             turn.moves = tempList;
-            Singleton<Manager>.Instance.gameProvider.CallGameAnalyse(0, turn, l);
+            Singleton<Manager>.Instance.gameProvider.CallGameAnalyse(0, turn, moves);
             if (gameModel.gameSettings().typeOfGame == TypeOfGame.OnlineGame)
             {
                 // Online, input stays off until the opponent's turn is handled.
@@ -193,11 +193,11 @@ public class DragDrop : GameObManager
             {
                 StartCoroutine("CheckIfCanKill");
                 transform.position = setPos;
-                // Note(1): getting where the user move from and where to
+                // getting where the user move from and where to
                 KilledPiece(Convert.ToInt32(MovesFrom.ToTag()), Convert.ToInt32(triggedTag));
                 MovesTo = new Position(triggedTag);
                 CheckForKing(MovesTo);
-                // Sfx(1): playing pieces movement sfx
+                // playing pieces movement sfx
                 Singleton<Manager>.Instance.SoundManager.PlayPieceMoveSFX();
                 if (new Position(p.ToTag()) == MovesTo)
                 {

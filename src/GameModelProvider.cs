@@ -513,18 +513,18 @@ public class GameModelProvider: MonoBehaviour, GameModelDelegate
 			
 	}
 	
-	public void CallGameAnalyse(float delay, Turn turn, List<Move> l)
+	public void CallGameAnalyse(float delay, Turn turn, List<Move> moves)
 	{
-		StartCoroutine(iCallGameAnalyse(delay, turn, l));
+		StartCoroutine(iCallGameAnalyse(delay, turn, moves));
 	}
 
 	/// <summary>
 	/// The caller's list is cleared before the delay. Pieces are unlocked while GameAnalysis runs
 	/// and locked again right after.
 	/// </summary>
-	IEnumerator iCallGameAnalyse(float delay, Turn turn, List<Move> l)
+	IEnumerator iCallGameAnalyse(float delay, Turn turn, List<Move> moves)
 	{
-		l.Clear();
+		moves.Clear();
 		yield return new WaitForSeconds(delay);
 		Player player = gameModel().isPlayer1Turn ? gameModel().player1 : gameModel().player2;
 		playerMadeTurn (player, turn);

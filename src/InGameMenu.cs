@@ -306,11 +306,11 @@ public class InGameMenu : MonoBehaviour {
 		if (gameModel.turnHistory.Count > 1 && gameModel.isPlayer1Turn)
 		{
 			backBtCounter++;
-			StartCoroutine ("BackMoveFoo");
+			StartCoroutine ("BackMove");
 		}
 	}
 
-	private IEnumerator BackMoveFoo(){
+	private IEnumerator BackMove(){
 	
 		
 		print("gjajds");
